@@ -221,7 +221,7 @@ public class ballScript : MonoBehaviour {
 			arrow.SetActive (false);
 			// The goal is worth 50 coins.
 			Singleton<Toolbox>.Instance.userPrefs.totalCoins = Singleton<Toolbox>.Instance.userPrefs.totalCoins + 50;
-				Singleton<Toolbox>.Instance.hudListner.Set_ScoreText(Singleton<Toolbox>.Instance.userPrefs.totalCoins++);
+				Singleton<Toolbox>.Instance.hudListner.Set_ScoreText(Singleton<Toolbox>.Instance.userPrefs.totalCoins);
 			// The impulse is 15 times the offset, so an obstacle 2 units away gets 30.
 			addingForceToGoal();
 			// Completion is reported after 2 seconds so the hit can play out.
@@ -232,7 +232,7 @@ public class ballScript : MonoBehaviour {
 
 				else if (other.gameObject.CompareTag ("coins")) {
 						other.gameObject.GetComponent<CoinController> ().EnableMovement (this.transform);
-						Singleton<Toolbox>.Instance.hudListner.Set_ScoreText(Singleton<Toolbox>.Instance.userPrefs.totalCoins++);
+						Singleton<Toolbox>.Instance.hudListner.Set_ScoreText(++Singleton<Toolbox>.Instance.userPrefs.totalCoins);
 
 				} else if (other.gameObject.CompareTag ("TheifActivator")) {
 

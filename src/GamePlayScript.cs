@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GamePlayScript : MonoBehaviour {
+
+	public LevelsManager levelsManager;
+	public int curLevelStarsCollected = 0;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UserPrefs : MonoBehaviour {
+
+	public int totalCoins = 0;
+}

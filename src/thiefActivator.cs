@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class thiefActivator : MonoBehaviour {
+
+	public GameObject thief;
+
+	public void ActivateThief () {
+		thief.SetActive (true);
+	}
+}
