@@ -21,8 +21,11 @@ namespace UnityEngine {
 		public static bool operator == (Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
 		public override string ToString () => $"({x:F2}, {y:F2}, {z:F2})";
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) =>
-			(target - current).magnitude <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / (target - current).magnitude);
+		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
+			Vector3 d = target - current;
+			float m = d.magnitude;
+			return m <= maxDistanceDelta ? target : current + d * (maxDistanceDelta / m);
+		}
 	}
 
 	public struct Quaternion {
