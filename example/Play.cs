@@ -91,15 +91,16 @@ public static class Play {
 
 	static void Main () {
 		Build ();
-		Transform ball = Find ("ball").transform, cam = Find ("camera").transform;
+		Transform ball = Find ("ball").transform, cam = Find ("camera").transform, spinner = Find ("spinner").transform;
+		var score = Find ("score").GetComponent<Text> ();
 		for (string line; (line = Console.ReadLine ()) != null;) {
 			var words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			Hold (words);
 			for (int n = words.Length > 0 ? int.Parse (words [^1]) : 0; n > 0; n--) {
 				Engine.Step ();
 				if (Engine.frame % 25 == 0)
-					Console.WriteLine ($"t={Engine.frame * Time.deltaTime:F2}s ball={ball.position} heading={ball.rotation.eulerAngles.y:F1} roll={Find ("spinner").transform.localRotation.eulerAngles.z:F1}"
-						+ $" camera={cam.position} score={Find ("score").GetComponent<Text> ().text} stars={Singleton<Toolbox>.Instance.gamePlayScript.curLevelStarsCollected}");
+					Console.WriteLine ($"t={Engine.frame * Time.deltaTime:F2}s ball={ball.position} heading={ball.rotation.eulerAngles.y:F1} roll={spinner.localRotation.eulerAngles.z:F1}"
+						+ $" camera={cam.position} score={score.text} stars={Singleton<Toolbox>.Instance.gamePlayScript.curLevelStarsCollected}");
 			}
 		}
 	}
