@@ -6,9 +6,7 @@ using UnityEngine.UI;
 
 public static class Play {
 
-	public static GameObject Find (string name) {
-		return Engine.objects.Find (o => o.name == name);
-	}
+	public static GameObject Find (string name) => Engine.objects.Find (o => o.name == name);
 
 	// A tagged object gets a collider.
 	static GameObject Make (string name, GameObject parent, float z = 0, string tag = null, float x = 0, float y = 1) {

@@ -81,15 +81,15 @@ public class ballScript : MonoBehaviour {
 			}
 		else if (!isDefaultRot()) 
 		{
-			// With no input, roll back at ten times the tilt rate until isDefaultRot snaps it
-			// level.
+			// With no input, roll back at up to ten times the tilt rate, never past level, until
+			// isDefaultRot snaps it.
 			if(tiltControl == 1){
-				temp++;
-				child.transform.Rotate (0.0f, 0.0f, angleMag*10f);
+				child.transform.Rotate (0.0f, 0.0f, angleMag*(temp - Mathf.MoveTowards (temp, 0f, 10f)));
+				temp = Mathf.MoveTowards (temp, 0f, 10f);
 			}
 			else if(tiltControl == -1){
-				temp--;
-				child.transform.Rotate (0.0f, 0.0f, -angleMag*10f);
+				child.transform.Rotate (0.0f, 0.0f, angleMag*(temp - Mathf.MoveTowards (temp, 0f, 10f)));
+				temp = Mathf.MoveTowards (temp, 0f, 10f);
 				
 			}
 		}
@@ -279,7 +279,6 @@ public class ballScript : MonoBehaviour {
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.levelfail);
 						i = 0;
 						StartCoroutine(afterloosing());
-						Singleton<Toolbox>.Instance.gameManager.LevelFailWithDelay();
 						hasCollided = true;
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.ohmygod);
 						other.gameObject.GetComponent<Animator>().SetTrigger("Fall");
@@ -302,7 +301,6 @@ public class ballScript : MonoBehaviour {
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.levelfail);
 						i = 0;
 						StartCoroutine(afterloosing());
-						Singleton<Toolbox>.Instance.gameManager.LevelFailWithDelay();
 						hasCollided = true;
 						
 				}

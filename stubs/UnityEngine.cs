@@ -32,7 +32,6 @@ namespace UnityEngine {
 		public float x, y, z, w;
 		NQ num => new NQ (x, y, z, w);
 		internal static Quaternion From (NQ q) => new Quaternion { x = q.X, y = q.Y, z = q.Z, w = q.W };
-		public static Quaternion identity => From (NQ.Identity);
 		const float Rad = MathF.PI / 180;
 		public static Quaternion Euler (Vector3 e) => From (NQ.CreateFromYawPitchRoll (e.y * Rad, e.x * Rad, e.z * Rad));
 		public static Quaternion Inverse (Quaternion q) => From (NQ.Inverse (q.num));
@@ -92,7 +91,6 @@ namespace UnityEngine {
 			var c = new T { gameObject = this };
 			components.Add (c);
 			Engine.Send (c, "Awake");
-			if (activeInHierarchy && c is Behaviour) Engine.Send (c, "OnEnable");
 			return c;
 		}
 		public T GetComponent<T> () where T : class => components.OfType<T> ().FirstOrDefault ();
@@ -122,7 +120,7 @@ namespace UnityEngine {
 		public Transform parent;
 		internal List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		public Quaternion localRotation = Quaternion.From (NQ.Identity);
 		public Vector3 position {
 			get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
 			set => localPosition = parent == null ? value : Quaternion.Inverse (parent.rotation) * (value - parent.position);
@@ -162,7 +160,6 @@ namespace UnityEngine {
 		public void PlayOneShot (AudioClip clip) { Console.WriteLine ("sound: " + clip.name); }
 	}
 
-	// The frame loop.
 	public static class Engine {
 		public static List<GameObject> objects = new List<GameObject> ();
 		internal static List<IEnumerator> coroutines = new List<IEnumerator> ();
@@ -197,7 +194,7 @@ namespace UnityEngine {
 		// Finds a message by name, private ones and those of base classes too.
 		internal static void Send (Component c, string message, params object[] args) {
 			for (var t = c.GetType (); t != null; t = t.BaseType)
-				if (t.GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) is MethodInfo m) {
+				if (t.GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is MethodInfo m) {
 					m.Invoke (c, args);
 					return;
 				}

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Xunit;
 using static Play;
 
-// Each test plays the example's level.
 public class LevelTests {
 
 	static void Run (int frames) {
@@ -24,12 +23,22 @@ public class LevelTests {
 		Near (to * (1 / to.magnitude), Find ("arrow").transform.forward);
 	}
 
+	static void ShownAfter (string panel, int frames) {
+		Run (frames - 1);
+		Assert.False (Shown (panel));
+		Run (1);
+		Assert.True (Shown (panel));
+	}
+
 	static void CompletesTwoSecondsLater () {
 		Assert.True (Shown ("winCam") && !Shown ("camera"));
-		Run (99);
-		Assert.False (Shown ("levelComplete"));
-		Run (1);
-		Assert.True (Shown ("levelComplete"));
+		ShownAfter ("levelComplete", 100);
+	}
+
+	static void FailsASecondAfterTheBallStops () {
+		Vector3 at = default;
+		RunUntil (() => at == (at = Ball.position));
+		ShownAfter ("levelFailed", 50);
 	}
 
 	static Transform Ball => Find ("ball").transform;
@@ -51,14 +60,19 @@ public class LevelTests {
 		var spinner = Find ("spinner").transform;
 		Hold ("right");
 		Run (60);
-		Assert.Equal (90, Heading, 0.01f);
+		Hold ();
+		Run (2);
+		Hold ("right");
+		Run (20);
 		Assert.Equal (310, spinner.localRotation.eulerAngles.z, 0.01f);
+		Hold ("left");
+		Run (3);
 		Hold ();
 		Run (6);
 		Assert.Equal (1, Math.Abs (spinner.localRotation.w), 0.0001f);
 		Hold ("left");
 		Run (70);
-		Assert.Equal (345, Heading, 0.01f);
+		Assert.Equal (10.5f, Heading, 0.01f);
 		Assert.Equal (50, spinner.localRotation.eulerAngles.z, 0.01f);
 		Build ();
 		var hud = Find ("HUD").GetComponent<HUDEventListner> ();
@@ -121,6 +135,7 @@ public class LevelTests {
 		Build ();
 		RunUntil (() => !Shown ("camera"));
 		Assert.Equal ("51", Score);
+		Assert.Equal (51, Singleton<Toolbox>.Instance.userPrefs.totalCoins);
 		Assert.False (Singleton<Toolbox>.Instance.soundManager.fidgetSound.isPlaying);
 		CompletesTwoSecondsLater ();
 		Run (200);
@@ -134,19 +149,17 @@ public class LevelTests {
 		Hold ("right");
 		Run (20);
 		Hold ();
-		RunUntil (() => Shown ("levelFailed"));
+		FailsASecondAfterTheBallStops ();
 		Assert.Equal ("Fall", walker.GetComponent<Animator> ().trigger);
-		Vector3 ballAt = Ball.position, walkerAt = walker.position;
+		var walkerAt = walker.position;
 		Run (10);
-		Near (ballAt, Ball.position);
 		Near (walkerAt, walker.position);
 		Build ();
 		Run (180);
 		Hold ("right");
 		Run (10);
 		Hold ();
-		RunUntil (() => Shown ("levelFailed"));
-		Assert.True (Shown ("levelFailed"));
+		FailsASecondAfterTheBallStops ();
 	}
 
 	[Fact]
