@@ -37,7 +37,11 @@ public class LevelTests {
 
 	static void FailsASecondAfterTheBallStops () {
 		Vector3 at = default;
-		RunUntil (() => at == (at = Ball.position));
+		RunUntil (() => {
+			var was = at;
+			at = Ball.position;
+			return at == was;
+		});
 		ShownAfter ("levelFailed", 50);
 	}
 
