@@ -19,7 +19,7 @@ public class ballScript : MonoBehaviour {
 	public bool hasCollided = false;
 	private float heightMag;
 	private float angleMag;
-	private float temp = 0;
+	private float tilt = 0;
 	private int start = 0;
 	private int i = 1;
 	private Transform target;
@@ -60,22 +60,22 @@ public class ballScript : MonoBehaviour {
 		if (HUDEventListner.isRight || Input.GetKey(KeyCode.RightArrow))
 				{
 			
-			// temp counts roll steps and is held within ±50, so at angleMag 1 the child rolls at
+			// tilt counts roll steps and is held within ±50, so at angleMag 1 the child rolls at
 			// most 50 degrees each way.
-			if(temp<50){
+			if(tilt<50){
 				child.transform.Rotate (0.0f, 0.0f, -angleMag);
 				tiltControl = 1;
-				temp++;}
+				tilt++;}
 			// Yaw keeps turning even after the roll limit is reached.
 			onPressRight();
 				}
 		 else if (HUDEventListner.isLeft ||  Input.GetKey(KeyCode.LeftArrow))
 			{ 
 			
-			if (temp > -50) {
+			if (tilt > -50) {
 						child.transform.Rotate (0.0f, 0.0f, angleMag);
 						tiltControl = -1;
-						temp--;
+						tilt--;
 				}
 			onPressLeft();
 			}
@@ -84,12 +84,12 @@ public class ballScript : MonoBehaviour {
 			// With no input, roll back at up to ten times the tilt rate, never past level, until
 			// isDefaultRot snaps it.
 			if(tiltControl == 1){
-				child.transform.Rotate (0.0f, 0.0f, angleMag*(temp - Mathf.MoveTowards (temp, 0f, 10f)));
-				temp = Mathf.MoveTowards (temp, 0f, 10f);
+				child.transform.Rotate (0.0f, 0.0f, angleMag*(tilt - Mathf.MoveTowards (tilt, 0f, 10f)));
+				tilt = Mathf.MoveTowards (tilt, 0f, 10f);
 			}
 			else if(tiltControl == -1){
-				child.transform.Rotate (0.0f, 0.0f, angleMag*(temp - Mathf.MoveTowards (temp, 0f, 10f)));
-				temp = Mathf.MoveTowards (temp, 0f, 10f);
+				child.transform.Rotate (0.0f, 0.0f, angleMag*(tilt - Mathf.MoveTowards (tilt, 0f, 10f)));
+				tilt = Mathf.MoveTowards (tilt, 0f, 10f);
 				
 			}
 		}
@@ -185,11 +185,11 @@ public class ballScript : MonoBehaviour {
 		// This compares the z component of the world quaternion, not an angle in degrees.
 		if (child.transform.rotation.z > -0.02f) {
 						if (child.transform.rotation.z < 0.02f) {
-								// Snap the roll to zero and clear temp, so the next tilt counts
+								// Snap the roll to zero and clear tilt, so the next press counts
 								// from 0 again.
 								child.transform.rotation = Quaternion.Euler (new Vector3 (transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0));
 								tiltControl = 0;
-								temp = 0;
+								tilt = 0;
 								return true;
 						}
 			}
