@@ -21,7 +21,7 @@ public class ballScript : MonoBehaviour {
 	private float angleMag;
 	private float tilt = 0;
 	private int start = 0;
-	private int i = 1;
+	private int moving = 1;
 	private Transform target;
 	private float defaultZAcceleration;
 
@@ -45,9 +45,9 @@ public class ballScript : MonoBehaviour {
 	}
 
 	void Update(){
-		// Forward motion and arrow aiming run only while i is 1; a fail sets it to 0, which
+		// Forward motion and arrow aiming run only while moving is 1; a fail sets it to 0, which
 		// freezes the ball.
-		if (i == 1) {
+		if (moving == 1) {
 						transform.position += transform.forward * Time.deltaTime * speedConst;
 						speed = speedConst;
 			arrow.transform.LookAt(target);
@@ -277,7 +277,7 @@ public class ballScript : MonoBehaviour {
 
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.targetHit);
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.levelfail);
-						i = 0;
+						moving = 0;
 						StartCoroutine(afterloosing());
 						hasCollided = true;
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.ohmygod);
@@ -299,7 +299,7 @@ public class ballScript : MonoBehaviour {
 						// Any trigger with a tag not handled above fails the level.
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.targetHit);
 						Singleton<Toolbox>.Instance.soundManager.PlaySound(Singleton<Toolbox>.Instance.soundManager.levelfail);
-						i = 0;
+						moving = 0;
 						StartCoroutine(afterloosing());
 						hasCollided = true;
 						
